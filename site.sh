@@ -58,6 +58,6 @@ CONF
 case "${1:-}" in
     start) install; start; echo "Serving http://127.0.0.1:$PORT/SignIn.axd?UserId=U1" ;;
     stop) stop ;;
-    test) install; start; trap stop EXIT; /usr/bin/python3 -m pytest -q tests ;;
+    test) install; start; trap 'stop; service postgresql stop' EXIT; /usr/bin/python3 -m pytest -q tests ;;
     *) echo "usage: bash site.sh start|stop|test" >&2; exit 2 ;;
 esac
