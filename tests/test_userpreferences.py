@@ -25,7 +25,6 @@ class Form(HTMLParser):
             self.inputs.append(a)
         elif tag == "select":
             self.select = self.selects.setdefault(a["name"], [])
-            self.multiple = "multiple" in a
         elif tag == "option":
             self.option = [a["value"], "", "selected" in a]
             self.select.append(self.option)

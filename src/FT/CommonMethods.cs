@@ -17,7 +17,7 @@ namespace FT
             DataTable dt = ValueTextTable("ALL", "ALL", "M", Constants.C_S_PRODUCTTYPE_MARGIN_TEXT, "D", Constants.C_S_PRODUCTTYPE_DELIVERY_TEXT,
                 "M", Constants.C_S_PRODUCTTYPE_INTRADAY_TEXT, "D", Constants.C_S_PRODUCTTYPE_CARRYFORWARD_TEXT,
                 "M", "MARGIN/INTRADAY", "D", "DELIVERY/CARRYFORWARD");
-            if (strManagerVersion != null && GenericConfigManager.MANAGER_VERSION_INTEGRATED_10X_LIST.ContainsKey(strManagerVersion))
+            if (GenericConfigManager.MANAGER_VERSION_INTEGRATED_10X_LIST.ContainsKey(strManagerVersion))
             {
                 dt.Rows.Add("MF", Constants.C_S_PRODUCTTYPE_MTF_TEXT);
                 dt.Rows.Add("PT", Constants.C_S_PRODUCTTYPE_PTST_TEXT);

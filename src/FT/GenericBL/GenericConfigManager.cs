@@ -25,8 +25,7 @@ namespace FT.GenericBL
 
         private static bool Flag(string strKey)
         {
-            string strValue = ConfigurationManager.AppSettings[strKey];
-            return strValue != null && (strValue.Equals("true", StringComparison.OrdinalIgnoreCase) || strValue.Equals("ON", StringComparison.OrdinalIgnoreCase));
+            return string.Equals(ConfigurationManager.AppSettings[strKey], "true", StringComparison.OrdinalIgnoreCase);
         }
     }
 }
