@@ -401,7 +401,7 @@ public partial class UserPreferences : FT.BasePage
                                     rdbProdListDer.Items.Add(lstDerProdType);
                                 }
                             }
-                            if (strProductType.Equals(objBLUserPref.ProductDer))
+                            if (strProductType.Equals(objBLUserPref.ProductDer) && rdbProdListDer.Items.Contains(lstDerProdType))
                             {
                                     sDefaultDerProductType = rdbProdListDer.Items.Count - 1;
                             }
@@ -699,7 +699,8 @@ public partial class UserPreferences : FT.BasePage
             if (objUser == null)
                 objUser = SessionManager.GetLoggedinUser;
             blnSuccess = objBLUserPref.SaveInfoPagePreference(objUser, chkInfoDefault.Checked);
-            objUser.InfoPagePrefered = blnSuccess;
+            if (blnSuccess)
+                objUser.InfoPagePrefered = chkInfoDefault.Checked;
         }
         catch (Exception ex)
         {
@@ -735,7 +736,8 @@ public partial class UserPreferences : FT.BasePage
                 isUserConfig = false;
             }
             blnSuccess = objBLUserPref.SaveBannedScripUserConfig(objUser, isUserConfig,objUser.UserId);
-            objUser.InfoPagePrefered = blnSuccess;
+            if (blnSuccess)
+                objUser.BannedScripAlert = isUserConfig;
         }
         catch (Exception ex)
         {
@@ -858,7 +860,8 @@ public partial class UserPreferences : FT.BasePage
             }
             objUserPref.OnlineMsgMode = intOnlineMode;
             blnSuccess = objUserPref.SaveOnlineMsgModePreference();
-            SessionManager.GetLoggedinUser.UserOnlineMsgMode = intOnlineMode;
+            if (blnSuccess)
+                SessionManager.GetLoggedinUser.UserOnlineMsgMode = intOnlineMode;
         }
         catch (Exception ex)
         {

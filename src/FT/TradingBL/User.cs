@@ -16,6 +16,7 @@ namespace FT.TradingBL
         public string UserProduct { get; set; }
         public string UserReportProduct { get; set; }
         public bool InfoPagePrefered { get; set; }
+        public bool BannedScripAlert { get; set; }
         public int UserOnlineMsgMode { get; set; }
 
         public static string GetUserCode(string strConnection, string strUserId)
