@@ -29,14 +29,6 @@ public partial class UserPreferences : FT.BasePage
     private FT.TradingBL.User objUser;
     protected int intGetLoginMode;
     #endregion Declaration
-    protected System.Web.Profile.DefaultProfile Profile
-    {
-        get { return ((System.Web.Profile.DefaultProfile)(this.Context.Profile)); }
-    }
-    protected ASP.global_asax ApplicationInstance
-    {
-        get { return ((ASP.global_asax)(this.Context.ApplicationInstance)); }
-    }
     #region Page Events
     protected void Page_Load(object sender, EventArgs e)
     {
