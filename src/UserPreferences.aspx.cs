@@ -108,10 +108,10 @@ public partial class UserPreferences : FT.BasePage
     {
         try
         {
-            ListItem lstNSEClosing = new ListItem();
-            lstNSEClosing.Value = "4";
-            lstNSEClosing.Text = "Net Position";
-            ddlProfile.Items.Add(lstNSEClosing);
+            ListItem lstNetPosition = new ListItem();
+            lstNetPosition.Value = "4";
+            lstNetPosition.Text = "Net Position";
+            ddlProfile.Items.Add(lstNetPosition);
 
             ListItem lstOrder = new ListItem();
             lstOrder.Value = "1";
